@@ -62,6 +62,20 @@ namespace ProgressGraph.Tests
                         select At(bitmap, x, y)).ToArray();
         }
 
+        /// <summary>
+        /// What a property grid shows when it expands the graph's property of that name.
+        /// </summary>
+        static PropertyDescriptorCollection Expand(ProgressGraph graph, string name, out object value)
+        {
+            value = TypeDescriptor.GetProperties(graph)[name].GetValue(graph);
+            return TypeDescriptor.GetConverter(value).GetProperties(value);
+        }
+
+        static string[] Names(PropertyDescriptorCollection properties)
+        {
+            return properties.Cast<PropertyDescriptor>().Select(p => p.Name).OrderBy(n => n).ToArray();
+        }
+
         [Fact]
         public void LineGraphPlotsNewestValueRightAndScalesToVisibleMaximum()
         {
@@ -249,19 +263,13 @@ namespace ProgressGraph.Tests
         {
             using (ProgressGraph graph = Graph(100, 105, 20))
             {
-                var graphProperties = TypeDescriptor.GetProperties(graph);
-                object pen = graphProperties["GridLinePen"].GetValue(graph);
-                PropertyDescriptorCollection penProperties =
-                    TypeDescriptor.GetConverter(pen).GetProperties(pen);
-                Assert.Equal(new[] { "Color", "DashStyle", "Width" },
-                    penProperties.Cast<PropertyDescriptor>().Select(p => p.Name).OrderBy(n => n));
+                object pen, brush;
+                PropertyDescriptorCollection penProperties = Expand(graph, "GridLinePen", out pen);
+                Assert.Equal(new[] { "Color", "DashStyle", "Width" }, Names(penProperties));
                 penProperties["Color"].SetValue(pen, Color.Blue);
 
-                object brush = graphProperties["BackgroundBrush"].GetValue(graph);
-                PropertyDescriptorCollection brushProperties =
-                    TypeDescriptor.GetConverter(brush).GetProperties(brush);
-                Assert.Equal(new[] { "Agnle", "EndColor", "StartColor" },
-                    brushProperties.Cast<PropertyDescriptor>().Select(p => p.Name).OrderBy(n => n));
+                PropertyDescriptorCollection brushProperties = Expand(graph, "BackgroundBrush", out brush);
+                Assert.Equal(new[] { "Agnle", "EndColor", "StartColor" }, Names(brushProperties));
                 brushProperties["StartColor"].SetValue(brush, Color.Red);
                 brushProperties["EndColor"].SetValue(brush, Color.Red);
 
