@@ -31,10 +31,11 @@ namespace ProgressGraph
             //Don't allow negative numbers  
             this.Insert(0, Math.Max(value, 0));  
               
-            // With MaximumValues 3 and [5,4,3], AddValue(6) gives [6,5,4,3], then RemoveAt(3)
-            // drops the oldest to leave [6,5,4]; a MaximumValues of zero or less means no cap.
+            // With MaximumValues 3 and [5,4,3], AddValue(6) gives [6,5,4,3], then RemoveRange
+            // drops every value past the cap, the oldest, to leave [6,5,4]; a MaximumValues of
+            // zero or less means no cap.
             if (MaximumValues > 0 && this.Count > MaximumValues)  
-                this.RemoveAt(MaximumValues);  
+                this.RemoveRange(MaximumValues, this.Count - MaximumValues);  
         }  
   
         /// <summary>  

@@ -397,8 +397,9 @@ namespace ProgressGraph
                         //Draw the bar borders  
                         g.DrawRectangles(this.GridLinePen.Pen, rects);  
                         //Fill the bar with nice looking brush  
-                        g.FillRectangles(this.BarBrush.GetBrush(  
-                            new Rectangle(0, 0, this.Width, this.Height)), rects);  
+                        using (Brush barBrush = this.BarBrush.GetBrush(  
+                            new Rectangle(0, 0, this.Width, this.Height)))  
+                            g.FillRectangles(barBrush, rects);  
                         break;  
                 }  
             }  
@@ -422,8 +423,10 @@ namespace ProgressGraph
                 this.CurrentValue;  
               
             //Draw the Current Value 5 pixel from the right and right-aligned  
-            g.DrawString(sDisplayData, this.CurrentValueFont,   
-                this.CurrentValuePen.Pen.Brush, this.Width - 5, 2, strformat);  
+            using (Brush labelBrush = this.CurrentValuePen.Pen.Brush)  
+                g.DrawString(sDisplayData, this.CurrentValueFont,   
+                    labelBrush, this.Width - 5, 2, strformat);  
+            strformat.Dispose();  
         }
         #endregion  
   

@@ -119,6 +119,10 @@ namespace ProgressGraph.Tests
                 data.AddValue(value);
             Assert.Equal(new decimal[] { 0, 3, 2 }, data);
 
+            data.MaximumValues = 1;
+            data.AddValue(5);
+            Assert.Equal(new decimal[] { 5 }, data);
+
             using (var graph = new ProgressGraph())
                 Assert.Equal(500, graph.Data.MaximumValues);
         }
