@@ -40,11 +40,9 @@ namespace ProgressGraph
             // A new brush is made on each call and ownership passes to the caller. The rectangle
             // needs a non-zero width and height or the constructor throws, and Agnle is passed as
             // the gradient direction in degrees.
-            LinearGradientBrush linearGradientBrush =  
-                new LinearGradientBrush(rect, this.StartColor,  
+            return new LinearGradientBrush(rect, this.StartColor,  
                                  this.EndColor,  
                                  this.Agnle);  
-            return linearGradientBrush;  
         }  
     }  
 }  
