@@ -341,7 +341,7 @@ namespace ProgressGraph
                 }  
                   
                 //Draw the scaling line 105%  
-                maxValue = maxValue + (maxValue * (decimal)0.05);  
+                maxValue = maxValue + (maxValue * 0.05m);  
                   
                 switch (this.Type)  
                 {  
@@ -357,8 +357,8 @@ namespace ProgressGraph
                             float plotXPos = this.Width, plotYPos = this.Height;  
                             for (int i = 0; i < fittingValues; i++)  
                             {  
-                                plotYPos = this.Height - (float)((float)(Data[i] /   
-                                          (maxValue == 0 ? 1 : maxValue)) * this.Height);  
+                                plotYPos = this.Height - (float)(Data[i] /   
+                                          (maxValue == 0 ? 1 : maxValue)) * this.Height;  
                                   
                                 // Each value is one spacing further left: at width 100 and spacing
                                 // 2, Data[0] sits at x 98 and Data[1] at 96.
@@ -381,9 +381,9 @@ namespace ProgressGraph
                             // The value becomes a bar height in pixels, truncated toward zero; the
                             // top is set at Height minus that height, which keeps every bar on the
                             // bottom edge.
-                            iRectYPos = (int)(((decimal)Data[i] /   
+                            iRectYPos = (int)((Data[i] /   
                                     (maxValue == 0 ? 1 : maxValue)) *   
-                                    (decimal)this.Height);  
+                                    this.Height);  
   
                             iRectXPos -= GridValueSpacing;  
   
