@@ -375,13 +375,13 @@ namespace ProgressGraph
                     case GraphType.Bar:  
                         Rectangle[] rects = new Rectangle[fittingValues];  
                           
-                        int iRectXPos = this.Width, iRectYPos = this.Height;  
+                        int iRectXPos = this.Width, iRectHeight = this.Height;  
                         for (int i = 0; i < fittingValues; i++)  
                         {  
                             // The value becomes a bar height in pixels, truncated toward zero; the
                             // top is set at Height minus that height, which keeps every bar on the
                             // bottom edge.
-                            iRectYPos = (int)((Data[i] /   
+                            iRectHeight = (int)((Data[i] /   
                                     (maxValue == 0 ? 1 : maxValue)) *   
                                     this.Height);  
   
@@ -391,8 +391,8 @@ namespace ProgressGraph
                             // 100 and spacing 2 the newest bar spans 96 to 98 and the next 94 to
                             // 96.
                             rects[i] = new Rectangle(iRectXPos - GridValueSpacing,   
-                                       this.Height - iRectYPos,   
-                                       GridValueSpacing, iRectYPos);  
+                                       this.Height - iRectHeight,   
+                                       GridValueSpacing, iRectHeight);  
                         }  
                         //Draw the bar borders  
                         g.DrawRectangles(this.GridLinePen.Pen, rects);  
